@@ -1,0 +1,9 @@
+namespace torneTec.Veos.Common.Libraries.BuilderTypes.Build
+{
+    /// <summary>
+    /// Generic build settings of a VPU.
+    /// </summary>
+    public interface IVpuConfiguration
+    {
+    }
+}

@@ -1,0 +1,23 @@
+namespace torneTec.Veos.Common.Libraries.Logging
+{
+    /// <summary>
+    /// Severity of a log message.
+    /// </summary>
+    public enum LogLevel
+    {
+        /// <summary>
+        /// Information message.
+        /// </summary>
+        Info,
+
+        /// <summary>
+        /// Warning message.
+        /// </summary>
+        Warning,
+
+        /// <summary>
+        /// Error message.
+        /// </summary>
+        Error
+    }
+}
