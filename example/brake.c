@@ -1,0 +1,2 @@
+double brakePressure = 0.5;
+int absActive;
