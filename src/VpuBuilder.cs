@@ -207,14 +207,15 @@ namespace torneTec.Veos.Common.Components.SystemBuilder
             {
                 state = Build(Path.Combine(targetDirectory, ".build", "Modules"), result);
             }
-            catch (Exception exception)
+            catch (Exception exception) when (!stopRequested)
             {
                 Log(exception.Message, LogLevel.Error);
-                state = stopRequested ? BuildState.Stopped : BuildState.Invalid;
-                if (!stopRequested)
-                {
-                    GenerationError?.Invoke(this, exception);
-                }
+                GenerationError?.Invoke(this, exception);
+                state = BuildState.Invalid;
+            }
+            catch (Exception)
+            {
+                state = BuildState.Stopped;
             }
 
             LastBuildResult = result;
@@ -278,6 +279,7 @@ namespace torneTec.Veos.Common.Components.SystemBuilder
 
         private void WriteMetaData(string file, XElement existing, VpuBuildResult result)
         {
+            Log("Writing the meta data of " + Name, LogLevel.Info);
             var moduleId = PreserveIdentificationData ? (string)existing?.Attribute("ModuleId") : null;
             new XElement("Vpu", new XAttribute("Id", Id), new XAttribute("Name", Name), new XAttribute("Tsm", TargetPlatform.Tsm?.TsmString ?? string.Empty),
                 new XAttribute("ModuleId", moduleId ?? Guid.NewGuid().ToString()), new XElement("RuntimeSettings", new XElement("TimerDrift", RuntimeSettings.TimerDrift),
