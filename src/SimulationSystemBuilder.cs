@@ -163,14 +163,15 @@ namespace torneTec.Veos.Common.Components.SystemBuilder
                     BuildProgressChanged?.Invoke((uint)((i + 1) * 100 / vpus.Count));
                 }
 
-                var states = vpus.Take(results.Count).Select(vpu => vpu.State).ToList();
+                var built = vpus.Take(results.Count).ToList();
+                var states = built.Select(vpu => vpu.State).ToList();
                 state = stopRequested || states.Contains(BuildState.Stopped) ? BuildState.Stopped : states.Contains(BuildState.Invalid) ? BuildState.Invalid
                     : states.Contains(BuildState.ValidNoSimulationPossible) ? BuildState.ValidNoSimulationPossible : BuildState.Valid;
                 Log("Writing the meta data of " + Name);
                 Directory.CreateDirectory(TargetDirectory);
                 var metaData = new XElement("SimulationSystem", new XAttribute("Id", Id), new XAttribute("Name", Name), new XAttribute("ConnectVpuPortsAfterBuild", ConnectVpuPortsAfterBuild),
                     SourceFile == null ? null : new XElement("Source", new XAttribute("File", SourceFile), new XAttribute("Hash", VpuBuilder.Hash(SourceFile))),
-                    vpus.Take(results.Count).Select(vpu => new XElement("Vpu", new XAttribute("Id", vpu.Id), new XAttribute("Name", vpu.Name), new XAttribute("State", vpu.State),
+                    built.Select(vpu => new XElement("Vpu", new XAttribute("Id", vpu.Id), new XAttribute("Name", vpu.Name), new XAttribute("State", vpu.State),
                         new XAttribute("MetaDataFile", vpu.LastBuildResult.GeneratedMetaDataFile ?? string.Empty))));
                 metaData.Save(metaDataFile = Path.Combine(TargetDirectory, Name + ".vecd"));
             }

@@ -58,10 +58,11 @@ namespace torneTec.Veos.Common.Components.SystemBuilder
                 root = XDocument.Load(reader).Root;
             }
 
-            var folder = Path.GetDirectoryName(Path.GetFullPath(fileName));
+            var sourceFile = Path.GetFullPath(fileName);
+            var folder = Path.GetDirectoryName(sourceFile);
             var id = (string)root.Attribute("Id");
             var target = (string)root.Attribute("TargetDirectory");
-            var system = new SimulationSystemBuilder(this, id == null ? Guid.NewGuid() : Guid.Parse(id)) { SourceFile = Path.GetFullPath(fileName) };
+            var system = new SimulationSystemBuilder(this, id == null ? Guid.NewGuid() : Guid.Parse(id)) { SourceFile = sourceFile };
             system.Name = (string)root.Attribute("Name") ?? system.Name;
             system.Description = (string)root.Attribute("Description");
             system.Author = (string)root.Attribute("Author");

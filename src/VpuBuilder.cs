@@ -87,6 +87,8 @@ namespace torneTec.Veos.Common.Components.SystemBuilder
         /// </summary>
         internal string BaseFile { get; }
 
+        private IEnumerable<string> Sources => new[] { BaseFile }.Concat(MakePackage?.Files ?? Enumerable.Empty<string>());
+
         /// <inheritdoc />
         public void AddAdditionalImport(string file)
         {
@@ -155,7 +157,7 @@ namespace torneTec.Veos.Common.Components.SystemBuilder
         /// <inheritdoc />
         public void PrepareBuild()
         {
-            hashes = new[] { BaseFile }.Concat(MakePackage?.Files ?? new List<string>()).Concat(imports).Distinct().ToDictionary(file => file, Hash);
+            hashes = Sources.Concat(imports).Distinct().ToDictionary(file => file, Hash);
         }
 
         /// <inheritdoc />
@@ -256,7 +258,7 @@ namespace torneTec.Veos.Common.Components.SystemBuilder
             }
 
             var extensions = CreateNewMakePackage<MakePackage>().DefinedMakeFileExtensions;
-            var sources = new[] { BaseFile }.Concat(MakePackage?.Files ?? new List<string>()).Where(file => extensions.Contains(Path.GetExtension(file)));
+            var sources = Sources.Where(file => extensions.Contains(Path.GetExtension(file)));
             RunTool(tsm.CompilerName, new[] { "-shared", "-fPIC", "-o", Name + ".vpu" }.Concat(sources).Append("-Wl,-Map=" + Name + ".map"), directory);
             if (!Progress(50))
             {
